@@ -183,7 +183,7 @@ namespace SlideShowConsole
             {
                 app.Quit();
             }
-            // Runs even when app is null, which makes ReleaseComObject throw.
+            if (app != null && System.Runtime.InteropServices.Marshal.IsComObject(app))
             System.Runtime.InteropServices.Marshal.ReleaseComObject(app);
             app = null;
         }
