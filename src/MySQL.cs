@@ -7,7 +7,7 @@ namespace SlideShowConsole
     class MySQL
     {
         public MySqlConnection con;
-        private static string host = "192.168.10.50";
+        private static string host = Environment.GetEnvironmentVariable("MYSQL_HOST") ?? "192.168.10.50";
         private static string user = "GUEST";
         private static string pass = "YOUR_DB_PASSWORD";
         private static string db = "SLIDESHOWPPT";
