@@ -29,9 +29,7 @@ namespace SlideShowConsole
             System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("ja-JP");
             ci.DateTimeFormat.Calendar = JapaneseCalendar;
 
-            // s1.Equals(null) is reached only for a non-null string, so a null s1 throws before
-            // either test is made.
-            if (s1.Equals(null) || s1.Equals(""))
+            if (s1 == null || s1.Equals(""))
             { return ""; }
 
             // Only a 10-character date such as "2019/04/01" is converted; any other length comes
@@ -47,7 +45,7 @@ namespace SlideShowConsole
 
         public string WarekiToGengo(string s1)
         {
-            if (s1.Equals(null) || s1.Equals(""))
+            if (s1 == null || s1.Equals(""))
             {return "";}
 
             if (s1.Length != 11) { return s1; }
@@ -62,7 +60,7 @@ namespace SlideShowConsole
 
         public string WarekiToYear(string s1)
         {
-            if (s1.Equals(null) || s1.Equals(""))
+            if (s1 == null || s1.Equals(""))
             { return ""; }
 
             if (s1.Length != 11) { return s1; }
@@ -74,7 +72,7 @@ namespace SlideShowConsole
 
         public string WarekiToMonth(string s1)
         {
-            if (s1.Equals(null) || s1.Equals(""))
+            if (s1 == null || s1.Equals(""))
             { return ""; }
 
             if (s1.Length != 11) { return s1; }
@@ -86,7 +84,7 @@ namespace SlideShowConsole
 
         public string WarekiToDay(string s1)
         {
-            if (s1.Equals(null) || s1.Equals(""))
+            if (s1 == null || s1.Equals(""))
             { return ""; }
 
             if (s1.Length != 11) { return s1; }
@@ -98,7 +96,7 @@ namespace SlideShowConsole
 
         public string DateToChar(string s1)
         {
-            if (s1.Equals(null) || s1.Equals(""))
+            if (s1 == null || s1.Equals(""))
             { return ""; }
 
             // Expects "yyyy/MM/dd", e.g. "2019/04/01" gives "20190401"; shorter input throws.
@@ -109,7 +107,7 @@ namespace SlideShowConsole
 
         public string GetAGE(string s1)
         {
-            if (s1.Equals(null) || s1.Equals(""))
+            if (s1 == null || s1.Equals(""))
             { return ""; }
                         
             System.DateTime d_now = System.DateTime.Now;
@@ -126,10 +124,10 @@ namespace SlideShowConsole
         //s1が期間（未満）
         public string GetTimeSpan(string s1, string s2, int mode)
         {
-            if (s1.Equals(null) || s1.Equals(""))
+            if (s1 == null || s1.Equals(""))
             { return ""; }
 
-            if (s2.Equals(null) || s2.Equals(""))
+            if (s2 == null || s2.Equals(""))
             { return ""; }
 
             System.DateTime d_now = System.DateTime.Parse(s2);
@@ -172,7 +170,7 @@ namespace SlideShowConsole
         //不正は"*"＋元データ返す
         public string CharToDate(string s1)
         {
-            if (s1.Equals(null) || s1.Equals(""))
+            if (s1 == null || s1.Equals(""))
             { return ""; }
 
             // Only 8-digit "yyyyMMdd" input is accepted; anything else, or a date that will not
@@ -193,7 +191,7 @@ namespace SlideShowConsole
         //文字でstring→DATETIME
         public string CharToDateTime(string s1)
         {
-            if (s1.Equals(null) || s1.Equals(""))
+            if (s1 == null || s1.Equals(""))
             { return ""; }
 
             string s2;
@@ -213,7 +211,7 @@ namespace SlideShowConsole
         //先頭から0を削る
         public string ZeroMinus(string s1)
         {
-            if (s1.Equals(null) || s1.Equals(""))
+            if (s1 == null || s1.Equals(""))
             { return ""; }
 
             // Strips at most 10 leading zeros, matching the width used by ZeroPlus.
