@@ -116,6 +116,7 @@ namespace SlideShowConsole
                     if (int.Parse(row[0].Substring(0, 2) + row[0].Substring(3, 2)) <= int.Parse(dt.ToString("HHmm")))
                     {
                         //シャットダウン
+                        parser.Close();
                         SetAction("2", null, 0);
                         return;
                     }
@@ -124,6 +125,7 @@ namespace SlideShowConsole
                 else if (int.Parse(row[0] + row[1]) <= int.Parse(dt.ToString("HHmm")) && int.Parse(dt.ToString("HHmm")) <= int.Parse(row[3] + row[4]))
                 {
                     //プレゼンファイルを設定
+                    parser.Close();
                     SetAction("1", row[5], int.Parse(row[6]));
                     return;
                 }

@@ -105,6 +105,10 @@ public class ProgramTests : IDisposable
         Schedule("基本.txt", "00,00,～,23,59,A.ppt,30");
         Start();
         WaitFor("PowerPoint: run " + a + ", 1 slides, 30 s a slide");
+        // Each second's read closes the schedule again: the open files don't grow.
+        int open = Directory.GetFileSystemEntries("/proc/" + process.Id + "/fd").Length;
+        Thread.Sleep(3000);
+        Assert.True(Directory.GetFileSystemEntries("/proc/" + process.Id + "/fd").Length <= open + 1);
         Schedule("基本.txt", "00,00,～,23,59,B.ppt,1");
         Assert.True(process.WaitForExit(20000));
         process.WaitForExit();
