@@ -247,7 +247,7 @@ namespace SlideShowConsole
             }
             catch (System.Exception ex)
             {
-                ex.ToString();
+                Console.WriteLine(ex.ToString());
             }
 
         }

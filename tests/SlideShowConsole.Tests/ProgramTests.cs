@@ -137,10 +137,12 @@ public class ProgramTests : IDisposable
     }
 
     [Fact]
-    public void MissingPresentationPlaysNothing()
+    public void MissingPresentationShowsItsErrorAndPlaysNothing()
     {
         Schedule("基本.txt", "00,00,～,23,59,Missing.ppt,1");
-        Assert.Equal(new[] { "PowerPoint: quit" }, Run());
+        string[] run = Run();
+        Assert.StartsWith("System.IO.FileNotFoundException: PowerPoint can't open " + dir + "\\ppt\\Missing.ppt", run[0]);
+        Assert.Equal("PowerPoint: quit", run[run.Length - 1]);
     }
 
     [Fact]
