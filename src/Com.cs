@@ -142,12 +142,10 @@ namespace SlideShowConsole
             ts = d_now.Subtract(d_day);
             int ageYear = new DateTime(ts.Ticks).Year - 1;
 
-            ts = d_now.Subtract(d_day);
             // Month - 1 and Day are the months and days left over after the whole years, counted
             // on the calendar from year 1.
             int ageMonth = new DateTime(ts.Ticks).Month - 1;
             
-            ts = d_now.Subtract(d_day);
             int ageDay = new DateTime(ts.Ticks).Day;
 
             if (mode == 1)

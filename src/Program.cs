@@ -48,8 +48,6 @@ namespace SlideShowConsole
             //その日のファイル（年月日）が存在するなら
             for (int i = 0; i < files_ymd.Length; i++)
             {
-                string file_ymd = files_ymd[i];
-
                 //スケジュールファイル（年月日）よりプレゼンファイルの情報を取得
                 GetScheduleTime(dt.ToString("yyyy年MM月dd日") + ".txt");
 
@@ -62,8 +60,6 @@ namespace SlideShowConsole
             //その日のファイル（曜日）が存在するなら
             for (int i = 0; i < files_ddd.Length; i++)
             {
-                string file_ddd = files_ddd[i];
-
                 //スケジュールファイル（曜日）よりプレゼンファイルの情報を取得
                 GetScheduleTime(dt.ToString("ddd") + ".txt");
 
@@ -75,8 +71,6 @@ namespace SlideShowConsole
 
             for (int i = 0; i < files_base.Length; i++)
             {
-                string file_base = files_base[i];
-
                 //プレゼンファイルの情報を取得
                 GetScheduleTime("基本.txt");
 
@@ -110,7 +104,7 @@ namespace SlideShowConsole
                 row = parser.ReadFields();
 
                 //別PC動作のため1列目を分割
-                if (row[3].Substring(0, 2).ToString() == "C:")
+                if (row[3].Substring(0, 2) == "C:")
                 {
                     //シャットダウンかどうかの判定
                     if (int.Parse(row[0].Substring(0, 2) + row[0].Substring(3, 2)) <= int.Parse(dt.ToString("HHmm")))
@@ -134,7 +128,7 @@ namespace SlideShowConsole
             // When no row matches, Default.ppt is played with 60 seconds per slide.
             SetAction("1", "Default.ppt", 60);
             }
-            catch (NullReferenceException e)
+            catch (NullReferenceException)
             {
             }
         }
@@ -163,9 +157,8 @@ namespace SlideShowConsole
             else if (action_no == "2")
             {
                 //別PCをシャットダウン
-                Process[] myProcesses = { new Process() };
                 // "-s" asks Windows to shut down this PC.
-                myProcesses[0] = Process.Start("C:\\WINDOWS\\system32\\shutdown.exe", "-s");
+                Process.Start("C:\\WINDOWS\\system32\\shutdown.exe", "-s");
             }
         }        
 
@@ -223,7 +216,6 @@ namespace SlideShowConsole
                 Slides.SlideShowTransition.AdvanceTime = change_time;
 
                 //PowerPointのアニメーション所作設定
-                bool flag = app.Assistant.On;
                 app.Assistant.On = false;
 
                 //スライドショーの設定を行う
