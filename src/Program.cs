@@ -46,7 +46,7 @@ namespace SlideShowConsole
             string[] files_ymd = Directory.GetFiles(ExePath + "\\txt\\", dt.ToString("yyyy年MM月dd日") + ".txt");
 
             //その日のファイル（年月日）が存在するなら
-            for (int i = 0; i < files_ymd.Length; i++)
+            if (files_ymd.Length > 0)
             {
                 //スケジュールファイル（年月日）よりプレゼンファイルの情報を取得
                 GetScheduleTime(dt.ToString("yyyy年MM月dd日") + ".txt");
@@ -58,7 +58,7 @@ namespace SlideShowConsole
             string[] files_ddd = Directory.GetFiles(ExePath + "\\txt\\", dt.ToString("ddd") + ".txt");
 
             //その日のファイル（曜日）が存在するなら
-            for (int i = 0; i < files_ddd.Length; i++)
+            if (files_ddd.Length > 0)
             {
                 //スケジュールファイル（曜日）よりプレゼンファイルの情報を取得
                 GetScheduleTime(dt.ToString("ddd") + ".txt");
@@ -69,12 +69,10 @@ namespace SlideShowConsole
             //基本ファイルが存在したら
             string[] files_base = Directory.GetFiles(ExePath + "\\txt\\", "基本.txt");
 
-            for (int i = 0; i < files_base.Length; i++)
+            if (files_base.Length > 0)
             {
                 //プレゼンファイルの情報を取得
                 GetScheduleTime("基本.txt");
-
-                break;
             }            
         }
 
