@@ -11,7 +11,7 @@ namespace SlideShowConsole
         private static string user = "GUEST";
         private static string pass = "YOUR_DB_PASSWORD";
         private static string db = "SLIDESHOWPPT";
-        private static string charaset = "cp932";
+        private static string charset = "cp932";
 
         //データベースへ接続
         public bool connect()//データベースへ接続する
@@ -21,7 +21,7 @@ namespace SlideShowConsole
             // switches to db, so Open fails only on server or login errors.
             string connStr = "server={0};user id={1}; password={2}; character set={3}; database=mysql; pooling=false";
             string dbconStr;
-            dbconStr = String.Format(connStr, host, user, pass, charaset);
+            dbconStr = String.Format(connStr, host, user, pass, charset);
             try
             {
                 // con is replaced on every call, so a connection left open by an earlier connect
